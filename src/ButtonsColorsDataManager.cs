@@ -60,8 +60,8 @@ public class ButtonsColorsDataManager
         string section = type.ToString();
         if (!this.ini.IsSectionExists(section))
         {
-            // Empty has no button, so a missing section for it is not logged.
-            if (type != LiquidType.Empty)
+            // Null has no button, so a missing section for it is not logged.
+            if (type != LiquidType.Null)
             {
                  Debug.Log("Nie istnieje sekcja dla przycisku =" + section);
             }
@@ -99,7 +99,7 @@ public class ButtonsColorsDataManager
     {
         if (!this.ini.IsSectionExists(backgroundSection))
         {
-            if (type != LiquidType.Empty)
+            if (type != LiquidType.Null)
             {
                  Debug.Log("Nie istnieje sekcja 'background' o nazwie = " + backgroundSection + " typ przycisku=" + type.ToString());
             }
@@ -107,7 +107,7 @@ public class ButtonsColorsDataManager
         }
         if (!this.ini.IsSectionExists(iconSection))
         {
-            if (type != LiquidType.Empty)
+            if (type != LiquidType.Null)
             {
                  Debug.Log("Nie istnieje sekcja 'icon' o nazwie = " + iconSection + " typ przycisku=" + type.ToString());
             }

@@ -202,7 +202,7 @@ public class GameController : MonoBehaviour, IBackAction
     private void SelectCurrentLiquid()
     {
         LiquidType currentType = levelController.CurrentLiquidType();
-        if (currentType != LiquidType.NONE)
+        if (currentType != LiquidType.Null)
         {
             buttonsPickLiquidManager.SelectLiquid(currentType);
         }
@@ -535,7 +535,7 @@ public class GameController : MonoBehaviour, IBackAction
         drinkCounter.HideDrinkCounter(immediately);
     }
 
-    public void BackToMainMenu(bool goToCurrentLevel)
+    public void BackToMainMenu(bool goToCurrentLevel = false)
     {
         // A pitch slide still running would keep changing the music after the return, so it is
         // stopped and the pitch is restored first.

@@ -35,10 +35,10 @@ public class LiquidColorsDataManager {
 	void LoadColorsForLiquid(LiquidType type)
 	{
 		string section = type.ToString();
-		// NONE may lack a section without a log. Any liquid without a section gets no entry.
+		// Null may lack a section without a log. Any liquid without a section gets no entry.
 		if(!ini.IsSectionExists(section))
 		{
-			if(type != LiquidType.NONE)
+			if(type != LiquidType.Null)
 			{
 				Debug.Log("Nie istnieje sekcja dla cieczy =" + section);
 			}
@@ -63,7 +63,7 @@ public class LiquidColorsDataManager {
 	{
 		if(!ini.IsSectionExists(section))
 		{
-			if(type != LiquidType.NONE)
+			if(type != LiquidType.Null)
 			{
 				Debug.Log("Nie istnieje sekcja koloru o nazwie = " + section + " typ cieczy=" + type.ToString());
 			}
@@ -117,7 +117,7 @@ public class LiquidColorsDataManager {
 	}
 
 	/// <summary>
-	/// Returns null for NONE, for liquids missing from the file and for liquids with a bad colour.
+	/// Returns null for Null, for liquids missing from the file and for liquids with a bad colour.
 	/// </summary>
 	public LiquidColorData GetColorDataForLiquid(LiquidType type)
 	{

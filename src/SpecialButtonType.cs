@@ -1,0 +1,7 @@
+/// <summary>
+/// Buttons reported by AnalyticsController.SpecialButtonPressed.
+/// </summary>
+public enum SpecialButtonType
+{
+    OptionsPolicyPrivacy
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Events reported by AnalyticsController.SpecialEvent. The game reports none yet.
+/// </summary>
+public enum SpecialEvent
+{
+}
