@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// The scenes as the editor saved them: objects, components, serialized values and wiring.
+/// </summary>
+public static class Scenes
+{
+    public static void Register()
+    {
+        Engine.RegisterScene("Loading", Loading);
+        Engine.RegisterScene("GameScene", GameScene);
+    }
+
+    private static void Loading()
+    {
+        Build.Object("Utilities", null, typeof(Globals), typeof(AdsController));
+        Build.Object("LoadingSceneObject", null, typeof(LoadingSceneObject));
+    }
+
+    private static void GameScene()
+    {
+        GameObject camera = Build.Object("Main Camera", null, new Vector3(0, 0, -10), typeof(Camera), typeof(CameraSizeController));
+        CameraSizeController cameraSize = camera.GetComponent<CameraSizeController>();
+        cameraSize.defaultSize = 8f;
+        cameraSize.thinSize = 9.3f;
+        cameraSize.thickSize = 8f;
+
+        Transform bar = Scenery("bar", new Vector3(0, 0, 5), new Vector2(9, 4));
+        Transform glassSpawnPoint = Build.Object("GlassSpawnPoint", bar, new Vector3(0, -2.637f, 0)).transform;
+        Transform sea = Scenery("sea", new Vector3(0, 3, 8), new Vector2(12, 4));
+        Transform topLeafes = Scenery("leaves_top", new Vector3(-2.13f, 2.07f, 3), new Vector2(3, 3));
+        Transform bottomLeafes = Scenery("leaves_bottom", new Vector3(2.88f, -1.01f, 3), new Vector2(3, 3));
+        Transform dude = Scenery("dude", new Vector3(1.92f, -0.65f, 4), new Vector2(2, 4));
+        Transform stuff = Scenery("stuff", new Vector3(-2.27f, -0.23f, 4), new Vector2(2, 2));
+        Transform buttons = Build.Object("MenuButtons", null, new Vector3(0, -4.54f, 0)).transform;
+
+        GameObject controller = Build.Object("GameController", null, typeof(GameController), typeof(ZoomAtBarController),
+            typeof(LiquidPicker), typeof(LevelController), typeof(PouringPrecisionController));
+        GameController gameController = controller.GetComponent<GameController>();
+        gameController.glassSpawnPoint = glassSpawnPoint;
+        ZoomAtBarController zoom = controller.GetComponent<ZoomAtBarController>();
+        zoom.bar = bar;
+        zoom.sea = sea;
+        zoom.topLeafes = topLeafes;
+        zoom.bottomLeafes = bottomLeafes;
+        zoom.dude = dude;
+        zoom.stuff = stuff;
+        zoom.buttons = buttons;
+        MenuButton("Start", buttons, new Vector3(0, 0, 0), gameController.OnStartButtonPressed);
+        MenuButton("Options", buttons, new Vector3(-1.6f, -1.3f, 0), gameController.OnOptionsButtonPressed);
+        MenuButton("Levels", buttons, new Vector3(1.6f, -1.3f, 0), gameController.OnSelectLevelButtonPressed);
+
+        SpriteRenderer frame = Build.Object("LiquidFrame", null, new Vector3(0, -4.5f, 6), typeof(SpriteRenderer), typeof(LiquidFrameController)).GetComponent<SpriteRenderer>();
+        frame.sprite = Build.Sprite();
+        frame.drawMode = SpriteDrawMode.Sliced;
+        frame.size = new Vector2(9, 7);
+        Build.Object("BottlesManager", null, typeof(BottlesManager));
+        Build.Object("ButtonsPickLiquidManager", null, typeof(ButtonsPickLiquidManager));
+
+        GameObject canvas = Build.UI("Canvas_Buttons", null, typeof(Canvas), typeof(CanvasWorldSpaceResize));
+        RectTransform canvasRect = (RectTransform)canvas.transform;
+        canvasRect.localScale = new Vector3(0.01f, 0.01f, 1);
+        canvasRect.pivot = new Vector2(0, 1);
+
+        Prefabs.LevelPicker(null);
+
+        LocalBannerAdsManager banners = Build.Object("LocalBannerAdsManager", null, typeof(LocalBannerAdsManager)).GetComponent<LocalBannerAdsManager>();
+        foreach (string game in new[] { "bar-game-2", "word-seek", "cross-word" })
+        {
+            banners.localAdsData.Add(new LocalBannerAdData { adUrl = "https://play.google.com/store/apps/details?id=com.example." + game.Replace("-", string.Empty), adSprite = Build.Sprite(64, 16) });
+        }
+    }
+
+    private static Transform Scenery(string name, Vector3 position, Vector2 size)
+    {
+        SpriteRenderer renderer = Build.Object(name, null, position, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+        renderer.sprite = Build.Sprite();
+        renderer.drawMode = SpriteDrawMode.Sliced;
+        renderer.size = size;
+        return renderer.transform;
+    }
+
+    /// <summary>A bar menu button: UIScalableButton driven by an EventTrigger, pressed event wired to the handler.</summary>
+    private static void MenuButton(string name, Transform parent, Vector3 position, UnityEngine.Events.UnityAction handler)
+    {
+        GameObject go = Build.UI(name, parent, typeof(Image), typeof(UIScalableButton));
+        go.transform.localPosition = position;
+        go.transform.localScale = new Vector3(1, 1, 1);
+        UIScalableButton button = go.GetComponent<UIScalableButton>();
+        button.targetImage = go.GetComponent<Image>();
+        button.releasedSprite = Build.Sprite();
+        button.pressedSprite = Build.Sprite();
+        Build.Wire(button.onButtonPressed, handler);
+        EventTrigger trigger = go.GetComponent<EventTrigger>();
+        Trigger(trigger, EventTriggerType.PointerDown, button.OnPointerDown);
+        Trigger(trigger, EventTriggerType.PointerUp, button.OnPointerUp);
+        Trigger(trigger, EventTriggerType.PointerExit, button.OnPointerExit);
+        Build.TranslatedText("Label", go.transform, "MainMenu_" + name);
+    }
+
+    public static void Trigger(EventTrigger trigger, EventTriggerType type, UnityEngine.Events.UnityAction<BaseEventData> handler)
+    {
+        EventTrigger.Entry entry = new EventTrigger.Entry { eventID = type };
+        Build.Wire(entry.callback, handler);
+        trigger.triggers.Add(entry);
+    }
+}
