@@ -11,12 +11,20 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    /// <summary>A listener wired in the editor: kept through Instantiate, its target remapped to the copy.</summary>
+    public enum PersistentListenerMode { EventDefined, Object, Int }
+
+    /// <summary>
+    /// A listener wired in the editor: kept through Instantiate, its target remapped to the copy.
+    /// It passes the event's argument, or a static argument set in the Inspector.
+    /// </summary>
     [Serializable]
     public class PersistentCall
     {
         public Object target;
         public string methodName;
+        public PersistentListenerMode mode;
+        public Object objectArgument;
+        public int intArgument;
     }
 
     [Serializable]
@@ -26,9 +34,9 @@ namespace UnityEngine.Events
 
         public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
 
-        internal void AddPersistentListener(Object target, string methodName)
+        internal void AddPersistentListener(PersistentCall call)
         {
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+            m_PersistentCalls.Add(call);
         }
 
         protected void InvokePersistent(object argument, bool hasArgument)
@@ -36,11 +44,14 @@ namespace UnityEngine.Events
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
             {
                 if (call.target == null) continue;
+                object value = call.mode == PersistentListenerMode.Object ? call.objectArgument
+                    : call.mode == PersistentListenerMode.Int ? (object)call.intArgument : argument;
+                bool withArgument = hasArgument || call.mode != PersistentListenerMode.EventDefined;
                 for (Type t = call.target.GetType(); t != null; t = t.BaseType)
                 {
-                    MethodInfo m = FindMethod(t, call.methodName, hasArgument);
+                    MethodInfo m = FindMethod(t, call.methodName, withArgument);
                     if (m == null) continue;
-                    Engine.Invoke(m, call.target, m.GetParameters().Length == 1 ? new[] { argument } : null);
+                    Engine.Invoke(m, call.target, m.GetParameters().Length == 1 ? new[] { value } : null);
                     break;
                 }
             }
@@ -100,12 +111,31 @@ namespace UnityEditor.Events
     {
         public static void AddPersistentListener(UnityEventBase unityEvent, UnityAction call)
         {
-            unityEvent.AddPersistentListener((UnityEngine.Object)call.Target, call.Method.Name);
+            unityEvent.AddPersistentListener(Call(call, PersistentListenerMode.EventDefined));
         }
 
         public static void AddPersistentListener<T0>(UnityEventBase unityEvent, UnityAction<T0> call)
         {
-            unityEvent.AddPersistentListener((UnityEngine.Object)call.Target, call.Method.Name);
+            unityEvent.AddPersistentListener(Call(call, PersistentListenerMode.EventDefined));
+        }
+
+        public static void AddObjectPersistentListener<T>(UnityEventBase unityEvent, UnityAction<T> call, T argument) where T : UnityEngine.Object
+        {
+            PersistentCall persistent = Call(call, PersistentListenerMode.Object);
+            persistent.objectArgument = argument;
+            unityEvent.AddPersistentListener(persistent);
+        }
+
+        public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument)
+        {
+            PersistentCall persistent = Call(call, PersistentListenerMode.Int);
+            persistent.intArgument = argument;
+            unityEvent.AddPersistentListener(persistent);
+        }
+
+        private static PersistentCall Call(Delegate call, PersistentListenerMode mode)
+        {
+            return new PersistentCall { target = (UnityEngine.Object)call.Target, methodName = call.Method.Name, mode = mode };
         }
     }
 }

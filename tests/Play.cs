@@ -46,6 +46,30 @@ public static class Play
         if (Host.Find("RODO_Info(Clone)") != null) Run("tap Agree", "wait 1", "tap Agree", "wait 1");
     }
 
+    /// <summary>
+    /// Saves, through the game's own classes, the state of a player who gave consent and won every
+    /// level below the given one, so the next start opens on it.
+    /// </summary>
+    public static string SeedProgress(int level, string dataFolder = null)
+    {
+        NewWorld(dataFolder);
+        ProgressManager progress = new ProgressManager();
+        for (int i = 1; i < level; i++) progress.SetAndSaveLevelProgress(i, 3, true);
+        UserPreferences.instance.playerData.RODOAccepted = true;
+        UserPreferences.instance.playerData.progress = level;
+        UserPreferences.instance.Save();
+        return Application.persistentDataPath;
+    }
+
+    /// <summary>Starts on the saved level and presses Start; the level is on when this returns.</summary>
+    public static void StartLevel(int level)
+    {
+        string folder = SeedProgress(level);
+        Start(folder);
+        Run("wait 1", "tap Start", "wait 1.5");
+        if (level < 4) Run("tap Ok", "wait 0.5");
+    }
+
     public static void Run(params string[] commands)
     {
         foreach (string command in commands) Host.Execute(command);
