@@ -17,37 +17,13 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        [SerializeField] private AudioClip m_Clip;
-        [SerializeField] private bool m_Loop;
-        [SerializeField] private bool m_Mute;
-        [SerializeField] private float m_Pitch = 1f;
+        public AudioClip clip;
+        public bool loop;
+        public bool mute;
+        public float pitch = 1f;
 
         private bool playing;
         private float playedTime;
-
-        public AudioClip clip
-        {
-            get { return m_Clip; }
-            set { m_Clip = value; }
-        }
-
-        public bool loop
-        {
-            get { return m_Loop; }
-            set { m_Loop = value; }
-        }
-
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
-        }
-
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set { m_Pitch = value; }
-        }
 
         public bool isPlaying
         {
@@ -56,8 +32,8 @@ namespace UnityEngine
 
         public void Play()
         {
-            if (m_Clip == null) return;
-            System.Console.WriteLine("sound: " + m_Clip.name + (m_Mute ? " (muted)" : ""));
+            if (clip == null) return;
+            System.Console.WriteLine("sound: " + clip.name + (mute ? " (muted)" : ""));
             playing = true;
             playedTime = 0f;
         }
@@ -77,14 +53,14 @@ namespace UnityEngine
         // the frame it started.
         private void LateUpdate()
         {
-            if (!playing || m_Loop) return;
-            if (m_Clip == null)
+            if (!playing || loop) return;
+            if (clip == null)
             {
                 playing = false;
                 return;
             }
-            playedTime += Time.deltaTime * Mathf.Abs(m_Pitch);
-            if (playedTime >= m_Clip.length) playing = false;
+            playedTime += Time.deltaTime * Mathf.Abs(pitch);
+            if (playedTime >= clip.length) playing = false;
         }
 
         private void OnDisable()

@@ -102,14 +102,6 @@ public class iTween : MonoBehaviour
         }
     }
 
-    public static void StopByName(string name)
-    {
-        foreach (iTween tween in FindObjectsOfType<iTween>())
-        {
-            if (tween.tweenName == name) tween.Halt();
-        }
-    }
-
     private void Halt()
     {
         if (stopped) return;
