@@ -317,9 +317,9 @@ public class GameController : MonoBehaviour, IBackAction
 
     private void InitializeLevelCounters(bool updateValues = false)
     {
-        // The timer, stars and drink counter prefabs are created only on the first call; a restart
-        // passes true and only resets their values.
-        if (!updateValues)
+        // The timer, stars and drink counter prefabs are created only on the first level start; later
+        // starts and restarts (which pass true) only reset their values.
+        if (!updateValues && timeCounter == null)
         {
             LoadTimerBar();
             LoadStars();
