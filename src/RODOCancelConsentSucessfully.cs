@@ -29,6 +29,7 @@ public class RODOCancelConsentSucessfully : MonoBehaviour, IOnEndAnimation, IBac
     {
 		userPreferences.playerData.RODOAccepted = false;
 		userPreferences.Save();
+		Globals.instance.OnRodoConsentWithhold();
 		
 		yield return new WaitForSeconds(waitSeconds);
 		
