@@ -5,14 +5,14 @@ public class GlassEdge : MonoBehaviour
     private float glassMaxWidth;
     private Transform glassFront;
     private float[] glassMaskWidth;
-    private Vector3 glassMaskPosition;
+    private Transform glassMask;
 
     private void Awake()
     {
         glassFront = transform.FindDeepChild("GlassFront");
         GenerateEdgePoints();
         CalculateGlassMaskWidth();
-        glassMaskPosition = transform.FindDeepChild("LiquidMask").position;
+        glassMask = transform.FindDeepChild("LiquidMask");
     }
 
     /// <summary>
@@ -21,7 +21,7 @@ public class GlassEdge : MonoBehaviour
     /// </summary>
     public float GetGlassWidthAtHeight(float liquidHeight)
     {
-        float maskHeight = liquidHeight - glassMaskPosition.y;
+        float maskHeight = liquidHeight - glassMask.position.y;
         int heightOffset = Mathf.RoundToInt(maskHeight * 100f); //ignoring 0.01 places so the move on edges is more fluent
         int heightZeroPositionOnMaskTexture = Mathf.RoundToInt((float)glassMaskWidth.Length);
         int index = heightZeroPositionOnMaskTexture + heightOffset;
