@@ -81,7 +81,7 @@ public class GlassFillingUpController : MonoBehaviour
     public bool IsGlassEmpty()
     {
 
-        return (currentLiquid == null) || ((currentLiquid != null) && !currentLiquid.IsLiquidPoured());
+        return (liquidsInGlass.Count == 0) || !liquidsInGlass[0].IsLiquidPoured();
     }
     
     public void ClearGlassFromLiquids()
