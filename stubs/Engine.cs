@@ -119,12 +119,6 @@ namespace UnityEngine
             if (pendingScene != null) LoadPendingScene();
         }
 
-        public static void RunFor(float seconds)
-        {
-            int frames = Mathf.Max(1, Mathf.RoundToInt(seconds / Time.frameTime));
-            for (int i = 0; i < frames && !QuitRequested; i++) Step();
-        }
-
         private static bool Runnable(Behaviour b)
         {
             return !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy;
@@ -513,8 +507,6 @@ namespace UnityEngine
             bool rect = source.transform is RectTransform;
             GameObject copy = rect ? new GameObject(source.name, typeof(RectTransform)) : new GameObject(source.name);
             copy.active = source.active;
-            copy.layer = source.layer;
-            copy.tag = source.tag;
             map[source] = copy;
             map[source.transform] = copy.transform;
             foreach (Component c in source.components)
@@ -782,7 +774,5 @@ namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get { return true; } }
-        public bool allowSceneActivation = true;
     }
 }

@@ -43,14 +43,13 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, LeftArrow, RightArrow, UpArrow, DownArrow, A, B, C, D, R, S, Mouse0 }
+    public enum KeyCode { None, Escape, Space }
 
     public static class Input
     {
         private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         private static bool mouseHeld;
         private static bool mouseDown;
-        private static bool mouseUp;
 
         public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; }
@@ -58,7 +57,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
         /// <summary>Host: the key is down during the next frame.</summary>
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
@@ -67,7 +65,6 @@ namespace UnityEngine
         public static void SetMouse(bool held, Vector3 position)
         {
             mouseDown = held && !mouseHeld;
-            mouseUp = !held && mouseHeld;
             mouseHeld = held;
             mousePosition = position;
         }
@@ -76,7 +73,6 @@ namespace UnityEngine
         {
             keysDown.Clear();
             mouseDown = false;
-            mouseUp = false;
         }
 
         internal static void Reset()
@@ -135,7 +131,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer, LinuxPlayer }
+    public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer }
 
     public enum SystemLanguage { Czech, English, Finnish, German, Japanese, Norwegian, Polish, Russian, Slovenian, Unknown }
 
