@@ -12,6 +12,18 @@ public class PourTests
     static string Text(string name) { return Host.Find(name).GetComponent<Text>().text; }
     static GlassFillingUpController Glass() { return Play.Find<GameController>().GetComponent<LevelController>().GetCurrentGlassObject().GetComponent<GlassFillingUpController>(); }
 
+    // Job 6: the same pour fills a glass spawned for the level and one spawned again by Restart
+    // to the same height; the glass measures its width where it stands now.
+    [Fact]
+    public void SamePourFillsTheSameAfterRestart()
+    {
+        Play.StartLevel(1);
+        Play.Run("pour 300 1", "wait 2");
+        float first = Glass().GetLastLiquid().GetRawHeight();
+        Play.Run("tap Restart", "wait 1.5", "tap Ok", "wait 1", "pour 300 1", "wait 2");
+        Assert.Equal(first, Glass().GetLastLiquid().GetRawHeight(), 2);
+    }
+
     // Job 6, still water: the drag tilts the bottle, a stream falls and the glass fills.
     [Fact]
     public void DragDownTiltsBottlePoursStreamAndFillsGlassWithStillSound()
