@@ -29,34 +29,19 @@ public static class Scenes
         cameraSize.thinSize = 9.3f;
         cameraSize.thickSize = 8f;
 
-        Transform bar = Scenery("bar", new Vector3(0, 0, 5), new Vector2(9, 4));
-        Transform glassSpawnPoint = Build.Object("GlassSpawnPoint", bar, new Vector3(0, -2.637f, 0)).transform;
-        Transform sea = Scenery("sea", new Vector3(0, 3, 8), new Vector2(12, 4));
-        Transform topLeafes = Scenery("leaves_top", new Vector3(-2.13f, 2.07f, 3), new Vector2(3, 3));
-        Transform bottomLeafes = Scenery("leaves_bottom", new Vector3(2.88f, -1.01f, 3), new Vector2(3, 3));
-        Transform dude = Scenery("dude", new Vector3(1.92f, -0.65f, 4), new Vector2(2, 4));
-        Transform stuff = Scenery("stuff", new Vector3(-2.27f, -0.23f, 4), new Vector2(2, 2));
-        FitToScreen(dude.gameObject);
-        FitToScreen(stuff.gameObject);
-        Prefabs.Set(topLeafes.gameObject.AddComponent<SetRendererSortingOrder>(), "sortingOrder", 20);
-        Prefabs.Set(bottomLeafes.gameObject.AddComponent<SetRendererSortingOrder>(), "sortingOrder", 20);
-        Transform buttons = Build.Object("MenuButtons", null, new Vector3(0, -4.54f, 0)).transform;
-
         GameObject controller = Build.Object("GameController", null, typeof(GameController), typeof(ZoomAtBarController),
             typeof(LiquidPicker), typeof(LevelController), typeof(PouringPrecisionController));
         GameController gameController = controller.GetComponent<GameController>();
-        gameController.glassSpawnPoint = glassSpawnPoint;
         ZoomAtBarController zoom = controller.GetComponent<ZoomAtBarController>();
-        zoom.bar = bar;
-        zoom.sea = sea;
-        zoom.topLeafes = topLeafes;
-        zoom.bottomLeafes = bottomLeafes;
-        zoom.dude = dude;
-        zoom.stuff = stuff;
-        zoom.buttons = buttons;
-        MenuButton("Start", buttons, new Vector3(0, 0, 0), gameController.OnStartButtonPressed);
-        MenuButton("Options", buttons, new Vector3(-1.6f, -1.3f, 0), gameController.OnOptionsButtonPressed);
-        MenuButton("Levels", buttons, new Vector3(1.6f, -1.3f, 0), gameController.OnSelectLevelButtonPressed);
+        Transform bar = BarScenery(zoom);
+        gameController.glassSpawnPoint = Build.Object("GlassSpawnPoint", bar, new Vector3(0, -2.637f, 0)).transform;
+        FitToScreen(zoom.dude.gameObject);
+        FitToScreen(zoom.stuff.gameObject);
+        Prefabs.Set(zoom.topLeafes.gameObject.AddComponent<SetRendererSortingOrder>(), "sortingOrder", 20);
+        Prefabs.Set(zoom.bottomLeafes.gameObject.AddComponent<SetRendererSortingOrder>(), "sortingOrder", 20);
+        MenuButton("Start", zoom.buttons, new Vector3(0, 0, 0), gameController.OnStartButtonPressed);
+        MenuButton("Options", zoom.buttons, new Vector3(-1.6f, -1.3f, 0), gameController.OnOptionsButtonPressed);
+        MenuButton("Levels", zoom.buttons, new Vector3(1.6f, -1.3f, 0), gameController.OnSelectLevelButtonPressed);
 
         SpriteRenderer frame = Build.Object("LiquidFrame", null, new Vector3(0, -4.5f, 6), typeof(SpriteRenderer), typeof(LiquidFrameController)).GetComponent<SpriteRenderer>();
         frame.sprite = Build.Sprite();
@@ -125,20 +110,25 @@ public static class Scenes
         Build.Wire<int>(selector.dropDown.onValueChanged, selector.OnDropDownChanged);
 
         GameObject debug = Build.Object("DrinkDebugController", null, typeof(ZoomAtBarController), typeof(LiquidPicker), typeof(DrinkDebugController));
-        Transform bar = Scenery("bar", new Vector3(0, 0, 5), new Vector2(9, 4));
         Build.Object("GlassSpawnPoint", debug.transform, new Vector3(0, -2.637f, 0));
-        ZoomAtBarController zoom = debug.GetComponent<ZoomAtBarController>();
-        zoom.bar = bar;
+        BarScenery(debug.GetComponent<ZoomAtBarController>());
+        DrinkDebugController debugController = debug.GetComponent<DrinkDebugController>();
+        debugController.dropdown = Build.UI("DrinkDebugDropdown", canvas.transform, typeof(Image), typeof(Dropdown)).GetComponent<Dropdown>();
+        UnityEditor.Events.UnityEventTools.AddObjectPersistentListener<Dropdown>(debugController.dropdown.onValueChanged, debugController.OnDropdownValueChange, debugController.dropdown);
+        Build.Button("FillToLines", canvas.transform, debugController.OnButtonClicked);
+    }
+
+    /// <summary>The bar and its surroundings at rest, given to the zoom that moves them; gives the bar.</summary>
+    private static Transform BarScenery(ZoomAtBarController zoom)
+    {
+        zoom.bar = Scenery("bar", new Vector3(0, 0, 5), new Vector2(9, 4));
         zoom.sea = Scenery("sea", new Vector3(0, 3, 8), new Vector2(12, 4));
         zoom.topLeafes = Scenery("leaves_top", new Vector3(-2.13f, 2.07f, 3), new Vector2(3, 3));
         zoom.bottomLeafes = Scenery("leaves_bottom", new Vector3(2.88f, -1.01f, 3), new Vector2(3, 3));
         zoom.dude = Scenery("dude", new Vector3(1.92f, -0.65f, 4), new Vector2(2, 4));
         zoom.stuff = Scenery("stuff", new Vector3(-2.27f, -0.23f, 4), new Vector2(2, 2));
         zoom.buttons = Build.Object("MenuButtons", null, new Vector3(0, -4.54f, 0)).transform;
-        DrinkDebugController debugController = debug.GetComponent<DrinkDebugController>();
-        debugController.dropdown = Build.UI("DrinkDebugDropdown", canvas.transform, typeof(Image), typeof(Dropdown)).GetComponent<Dropdown>();
-        UnityEditor.Events.UnityEventTools.AddObjectPersistentListener<Dropdown>(debugController.dropdown.onValueChanged, debugController.OnDropdownValueChange, debugController.dropdown);
-        Build.Button("FillToLines", canvas.transform, debugController.OnButtonClicked);
+        return zoom.bar;
     }
 
     private static Transform Scenery(string name, Vector3 position, Vector2 size)
