@@ -201,24 +201,6 @@ namespace UnityEngine
             return c;
         }
 
-        internal static Component ReplaceWithRectTransform(GameObject go)
-        {
-            Transform old = go.transform;
-            RectTransform rect = new RectTransform();
-            rect.owner = go;
-            rect.localPosition = old.localPosition;
-            rect.localRotation = old.localRotation;
-            rect.localScale = old.localScale;
-            rect.parentTransform = old.parentTransform;
-            rect.children = old.children;
-            if (old.parentTransform != null) old.parentTransform.children[old.parentTransform.children.IndexOf(old)] = rect;
-            foreach (Transform child in rect.children) child.parentTransform = rect;
-            go.components[0] = rect;
-            int index = sceneComponents.IndexOf(old);
-            if (index >= 0) sceneComponents[index] = rect;
-            return rect;
-        }
-
         internal static void ObjectCreated(GameObject go)
         {
             if (!go.isAsset && deferAwake > 0) pendingActivation.Add(go);

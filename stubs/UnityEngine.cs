@@ -111,7 +111,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            if (type == typeof(RectTransform) && !(transform is RectTransform)) return Engine.ReplaceWithRectTransform(this);
             return Engine.AddComponent(this, type);
         }
 
