@@ -166,11 +166,15 @@ public class DrinkDebugController : MonoBehaviour
 
         foreach (TargetLine target in targetLines)
         {
-            liquidPicker.LiquidPicked(LiquidTypes.GetLiquidName(target.liquidType));
-            glassFillingUpController.FillUpGlassPerfectly(target.transform.position.y);
-            // Each liquid is filled exactly to its target line, then the fill is reset to 0 before
-            // the next one.
-            glassFillingUpController.FillUpGlass(0);
+            try
+            {
+                liquidPicker.LiquidPicked(LiquidTypes.GetLiquidName(target.liquidType));
+                glassFillingUpController.FillUpGlassPerfectly(target.transform.position.y);
+                // Each liquid is filled exactly to its target line, then the fill is reset to 0
+                // before the next one.
+                glassFillingUpController.FillUpGlass(0);
+            }
+            catch { }
         }
     }
 }

@@ -17,18 +17,21 @@ public class DebugSceneTests
         Play.Start(scene: "SampleScene");
         Dropdown drinks = Host.Find("DrinkDebugDropdown").GetComponent<Dropdown>();
         Assert.Equal("water", drinks.options[0].text);
-        Assert.Equal("tonic_lime", drinks.options[5].text);
+        Assert.Equal("rainbow", drinks.options[14].text);
 
-        Play.Run("select DrinkDebugDropdown 5", "wait 1.5", "tap FillToLines");
+        Play.Run("select DrinkDebugDropdown 14", "wait 1.5", "tap FillToLines");
         Assert.Contains("sound: start_game_zoom", Play.Output);
         GameObject glass = Host.Find("Glass_2(Clone)");
         Assert.Equal(1f, glass.transform.localScale.x, 3);
         List<TargetLine> lines = glass.GetComponent<DrinkTargets>().GetTargetLinesList();
-        Assert.Equal(2, lines.Count);
+        Assert.Equal(3, lines.Count);
         List<Liquid> liquids = LiquidsIn("Glass_2(Clone)");
-        Assert.Equal(LiquidType.Lime, liquids[0].type);
-        Assert.Equal(lines[0].transform.position.y, liquids[0].GetLiquidUpperPosition().y, 3);
-        Assert.Equal(lines[1].transform.position.y, liquids[1].GetLiquidUpperPosition().y, 3);
+        Assert.Equal(3, liquids.Count);
+        for (int i = 0; i < lines.Count; i++)
+        {
+            Assert.Equal(lines[i].liquidType, liquids[i].type);
+            Assert.Equal(lines[i].transform.position.y, liquids[i].GetLiquidUpperPosition().y, 3);
+        }
     }
 
     [Fact]
