@@ -49,8 +49,10 @@ public class CluifyManager
     public static AndroidJavaObject GetActivity()
     {
         // Android only; AndroidJavaClass fails on other platforms.
-        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        return unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            return unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        }
     }
     public static int GetSDKLevel()
     {

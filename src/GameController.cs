@@ -305,8 +305,8 @@ public class GameController : MonoBehaviour, IBackAction
         //do actions after zoom
         OnGlassInPosition();
         InitializeLevelCounters();
-        // The pause button is created on every level start and is then shown and unlocked.
-        CreatePauseButton();
+        // The pause button is created on the first level start and is then shown and unlocked.
+        if (pauseButton == null) CreatePauseButton();
         pauseButton.ShowPauseButton();
         pauseButton.UnlockButton();
 

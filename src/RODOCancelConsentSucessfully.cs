@@ -42,6 +42,7 @@ public class RODOCancelConsentSucessfully : MonoBehaviour, IOnEndAnimation, IBac
 
     public void OnEndAnimation()
     {
+        Globals.instance.backManager.UnregisterObject(this);
         Destroy(this.gameObject);
     }
 

@@ -45,11 +45,12 @@ public class TutorialPanel : MonoBehaviour
 
         AudioController.instance.Play("button");
 
-        // The action runs right away, before the hide animation finishes. Input stays blocked
-        // until OnEndHide.
+        // The action runs right away and once, before the hide animation finishes. Input stays
+        // blocked until OnEndHide.
         if (this.action != null)
         {
             this.action();
+            this.action = null;
         }
     }
 

@@ -165,6 +165,8 @@ public class UILevelsPicker : MonoBehaviour, IBackAction
 
 		movablePanel.anchoredPosition = new Vector2(movablePanel.anchoredPosition.x, maxPanelOffset);
 
+		// A hide still fading out is stopped, so its end does not close the picker again.
+		iTween.Stop(gameObject);
 		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1, "time", 0.3f, "onupdate", "ShowStep"));
 
 		Globals.instance.backManager.RegisterObject(this);

@@ -22,7 +22,9 @@ public class ZoomAtBarController : MonoBehaviour {
     public void ZoomAtBar() {
         AudioController.instance.Play("start_game_zoom");
 
-        // Set at once on zoom in, but cleared only after zoom out finishes.
+        // Set at once on zoom in, but cleared only after zoom out finishes; a zoom out still
+        // finishing is dropped.
+        StopAllCoroutines();
         zoomAtBar = true;
 
         ZoomTransform(bar, 3, 1);
