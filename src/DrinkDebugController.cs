@@ -58,8 +58,6 @@ public class DrinkDebugController : MonoBehaviour
 
         zoomAtBarController.glass = new Transform[1] { glassInstance.transform};
 
-        // The parser is closed here but still passed to SetTargetLines after the wait.
-        drink.Close();
         zoomAtBarController.ZoomAtBar();
 
         liquidPicker.SetUpConnectionsWithGlassObject(glassObject);
@@ -68,6 +66,7 @@ public class DrinkDebugController : MonoBehaviour
         // Waits for the zoom animation before placing the target lines.
         yield return new WaitForSeconds(1.2f);
         SetTargetLines(drink, drinkName);
+        drink.Close();
     }
 
     private void SetTargetLines(INIParser drink, string sectionName)
@@ -154,8 +153,10 @@ public class DrinkDebugController : MonoBehaviour
     public void OnDropdownValueChange(Dropdown change)
     {
         currentDropdownValue = change.value;
-        // The previous glass is destroyed before the next one loads.
+        // The previous glass is destroyed before the next one loads, and its pending target lines
+        // are dropped.
         Destroy(glassObject);
+        StopAllCoroutines();
         StartCoroutine(LoadDrink(drinkNames[currentDropdownValue]));
     }
 

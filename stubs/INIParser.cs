@@ -3,7 +3,6 @@
 // Parsing is handed to the NuGet package ini-parser-netstandard (namespace IniParser): comments are
 // whole lines starting with ';', values are taken as written after the first '=' (trimmed), so
 // '#', '^', '<br>', ';' and '=' inside a value come through unchanged. Lookups are case-sensitive.
-// Close keeps the parsed data (DrinkDebugController reads a parser after closing it).
 using System.Collections.Generic;
 using System.Globalization;
 using IniParser.Model;
@@ -27,7 +26,8 @@ public class INIParser
 
     public void Close()
     {
-        // Nothing to release: the text was parsed into memory and stays readable.
+        // A closed parser reads as an empty file.
+        data = new IniData();
     }
 
     public bool IsSectionExists(string section)
