@@ -221,11 +221,11 @@ public class AudioController : MonoBehaviour
 
                     objToPlay.name = name;
 
-                    // Reparenting makes the source follow obj and be destroyed with it; the source
-                    // is never moved back under this controller.
+                    // The source is only placed at obj; it stays under this controller, so it
+                    // outlives obj.
                     if (obj != null)
                     {
-                        objToPlay.transform.SetParent(obj.transform);
+                        objToPlay.transform.position = obj.transform.position;
                     }
 
                     sc.SetMultipleScenes(multipleScenes);
@@ -248,7 +248,7 @@ public class AudioController : MonoBehaviour
 
             if (obj != null)
             {
-                objToPlay.transform.SetParent(obj.transform);
+                objToPlay.transform.position = obj.transform.position;
             }
 
             sc.SetMultipleScenes(multipleScenes);

@@ -16,8 +16,7 @@ public class FizzyBubbles : MonoBehaviour
     private List<Transform> graveyard;
     private Vector3 graveyardPosition = new Vector3(1000, 1000, -1000);
     /// <summary>
-    /// The pool has a fixed size of 15; MakeBubbles takes graveyard[0] without checking for an
-    /// empty list.
+    /// The pool has a fixed size of 15; MakeBubbles skips a spawn while all of them are rising.
     /// </summary>
     private int targetObjectsInPool = 5;
 
@@ -93,6 +92,7 @@ public class FizzyBubbles : MonoBehaviour
         {
             float randomTime = Random.Range(0.1f, 0.3f);
             yield return new WaitForSeconds(randomTime);
+            if (graveyard.Count == 0) continue;
 
             Transform bubble = graveyard[0];
             bubble.position = CalculateRandomStartPosition();

@@ -84,10 +84,11 @@ public class FizzyBubblesController : MonoBehaviour
     {
         while (true)
         {
-            // Spawns every 0.04 to 0.2 s; graveyard[0] requires a free object, which depends on
-            // bubbles returning quickly enough.
+            // Spawns every 0.04 to 0.2 s; while all 15 bubbles are still rising, a spawn is
+            // skipped.
             float randomTime = Random.Range(0.04f, 0.2f);
             yield return new WaitForSeconds(randomTime);
+            if (graveyard.Count == 0) continue;
 
             Transform bubbleTransform = graveyard[0];
             graveyard.RemoveAt(0);

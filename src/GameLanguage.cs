@@ -23,6 +23,7 @@ public static class GameLanguage {
     /// </summary>
     private static void GetPersonalizedSystemLanguageOrDefault()
     {
+		if (_isTestLanguage)
 			currentDeviceLanguageSystem = _systemLanguageToTests;
 			
         switch (currentDeviceLanguageSystem)

@@ -16,14 +16,14 @@ public class GlassEdge : MonoBehaviour
     }
 
     /// <summary>
-    /// The height is rounded to whole pixels at 100 per unit and offset from the row count. Any
-    /// height outside the mask returns width 0.
+    /// The height is rounded to whole pixels at 100 per unit and offset from the middle row, where
+    /// the mask's position is. Any height outside the mask returns width 0.
     /// </summary>
     public float GetGlassWidthAtHeight(float liquidHeight)
     {
         float maskHeight = liquidHeight - glassMask.position.y;
         int heightOffset = Mathf.RoundToInt(maskHeight * 100f); //ignoring 0.01 places so the move on edges is more fluent
-        int heightZeroPositionOnMaskTexture = Mathf.RoundToInt((float)glassMaskWidth.Length);
+        int heightZeroPositionOnMaskTexture = Mathf.RoundToInt((float)glassMaskWidth.Length / 2);
         int index = heightZeroPositionOnMaskTexture + heightOffset;
         if (index >= 0 && index < glassMaskWidth.Length)
         {

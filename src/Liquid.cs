@@ -80,21 +80,19 @@ public class Liquid : MonoBehaviour
         float addHeight = fasterTime * speed * Time.deltaTime;
         
         // The check uses the crest, not the flat level, so the wave peak never passes the limit;
-        // after stop is set, every call takes the overflow branch again.
+        // after stop is set, further calls do nothing.
         if (!stop && (GetLiquidWaveUpperPosition()+ addHeight) <= liquidLimitPosition)
         {
             height += addHeight;
             waveGenerator.CreateFillingUpWave(speed);
         }
-        else
+        else if (!stop)
         {
             stop = true;
             waveGenerator.CreateFillingUpWave(0);
             waveGenerator.SpeedUpZeroingParameters();
 
             StartCoroutine(FillUpLiquidToReachGlassEdge());
-            // This runs on every call once stopped, so OnDrinkOverflowed and the top-up coroutine
-            // can be triggered more than once.
             FindObjectOfType<GameController>().OnDrinkOverflowed();
         }
     }
@@ -249,7 +247,7 @@ public class Liquid : MonoBehaviour
         // removes itself.
         GetComponent<FizzyBubblesController>().CheckIfLiquidIsFizzy(type);
 
-        var material = meshRenderer.material;
+        var material = meshRenderer.sharedMaterial;
         // Copies the material so changing the colour does not affect other liquids that share the
         // renderer's material.
         Material newMaterial = new Material(material);
@@ -354,7 +352,7 @@ public class Liquid : MonoBehaviour
 
     private void ChangeBackColors()
     {
-        iTween.ValueTo(this.gameObject, iTween.Hash("from", 1.0,
+        iTween.ValueTo(this.gameObject, iTween.Hash("from", 1.0f,
             "to", 0.0f,
             "easetype", iTween.EaseType.easeInQuad,
             "onupdate", "ChangeColorsTween",

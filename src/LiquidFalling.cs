@@ -142,10 +142,9 @@ public class LiquidFalling : MonoBehaviour
 
         for (int i = 0; i < triList2.Length; i++)
         {
-            // Indices of the second mesh are shifted by one less than the first vertex count, so
-            // that the second mesh's index 1 points to the first mesh's last vertex. This assumes
-            // the two meshes share that vertex.
-            resultTriList[i + triList1.Length] = triList2[i] + vertList1.Length - 1; //first is in common
+            // Indices of the second mesh are shifted by the first vertex count, as its vertices
+            // follow the first mesh's.
+            resultTriList[i + triList1.Length] = triList2[i] + vertList1.Length;
         }        
     }    
 

@@ -124,10 +124,10 @@ public class ProgressManager
         {
             levels[i].WorldId = currentWorld;
             levels[i].WorldLevelId = worldLevelCounter;
+            maxWorldId = currentWorld;
             ++worldLevelCounter;
             if (worldLevelCounter > levelsPerWorld)
             {
-                maxWorldId = currentWorld;
                 ++currentWorld;
                 worldLevelCounter = 1;
             }

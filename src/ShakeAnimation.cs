@@ -39,9 +39,9 @@ public class ShakeAnimation : MonoBehaviour
         float angle = Mathf.Lerp(initialAngle, currentStep.endAngle, stepTime / currentStep.stepTime);
         transform.localEulerAngles = (Vector3.forward) * angle;
 
-        // The angle comes from a clamped Lerp, so it equals endAngle exactly once stepTime reaches
-        // the step's duration.
-        if(angle == currentStep.endAngle)
+        // The step ends once stepTime reaches its duration, where the clamped Lerp stands at
+        // endAngle, give or take rounding.
+        if(stepTime >= currentStep.stepTime)
         {
             SetNextStep();
         }

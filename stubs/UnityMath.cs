@@ -270,12 +270,8 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => value < 0f ? 0f : value > 1f ? 1f : value;
 
-        /// <summary>t is clamped to [0, 1]; t = 1 gives b exactly.</summary>
-        public static float Lerp(float a, float b, float t)
-        {
-            t = Clamp01(t);
-            return t >= 1f ? b : a + (b - a) * t;
-        }
+        /// <summary>t is clamped to [0, 1]; t = 1 gives a + (b - a), which may round away from b.</summary>
+        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         /// <summary>Halves round to the nearest even integer, like Unity.</summary>

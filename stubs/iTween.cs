@@ -47,6 +47,12 @@ public class iTween : MonoBehaviour
 
     public static void ValueTo(GameObject target, Hashtable args)
     {
+        // As in the library, "from" and "to" of different types start no tween.
+        if (args["from"].GetType() != args["to"].GetType())
+        {
+            Debug.LogError("iTween: ValueTo 'from' and 'to' must be of one type");
+            return;
+        }
         Launch(target, args, Kind.Value);
     }
 

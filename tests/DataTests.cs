@@ -22,6 +22,13 @@ public class DataTests
         Assert.False(progress.GetLevel(2).IsLocked);
         Assert.True(progress.GetLevel(3).IsLocked);
         Assert.Equal(2, progress.GetLastUnlockedLevel().AbsoluteLevelId);
+
+        // A last world that is only partly filled counts too.
+        Play.NewWorld();
+        string levels = "";
+        for (int level = 1; level <= 25; level++) levels += "[level_" + level + "]\norder_1 = water\n";
+        Engine.RegisterResource("DataFiles/levels", () => new TextAsset(levels));
+        Assert.Equal(2, new ProgressManager().GetMaxWorldId());
     }
 
     [Fact]

@@ -90,6 +90,8 @@ public class DebugSceneTests
     {
         Play.StartLevel(1);
         Transform glass = Host.Find("water").transform;
+        // A step whose end the Lerp reaches only within rounding still ends.
+        glass.GetComponent<ShakeAnimation>().animationSteps[1].endAngle = -0.7f;
         Play.Run("pour 300 1.05", "wait 1.5");
         float largestTilt = 0;
         for (int frame = 0; frame < 40; frame++)

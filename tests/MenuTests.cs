@@ -79,6 +79,14 @@ public class MenuTests
         sounds = Play.Output.Split("sound: button").Length;
         Play.Run("tap Close", "wait 1");
         Assert.Equal(sounds + 1, Play.Output.Split("sound: button").Length);
+
+        // A sound played at an object stays in the pool when that object is destroyed.
+        GameObject holder = new GameObject("holder");
+        AudioController.instance.Play("countdown", holder);
+        Object.Destroy(holder);
+        Play.Run("wait 0.1");
+        AudioController.instance.StopAllSounds();
+        Assert.NotNull(AudioController.instance.Exist("countdown"));
     }
 
     [Fact]

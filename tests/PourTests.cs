@@ -36,6 +36,9 @@ public class PourTests
         Assert.InRange(Host.Find("Bottle_Water").transform.eulerAngles.z, 1f, 15f);
         Assert.NotNull(Play.Find<LiquidFallingController>());
         Assert.True(water.IsLiquidPoured());
+        // The stream's triangles take each merged part's own vertices, up to the top cap's last.
+        Mesh stream = Play.Find<LiquidFalling>().GetComponent<MeshFilter>().mesh;
+        Assert.Equal(stream.vertices.Length - 1, System.Linq.Enumerable.Max(stream.triangles));
 
         Play.Run("wait 1");
         Assert.Null(Play.Find<LiquidFallingController>());
@@ -48,6 +51,11 @@ public class PourTests
         Play.StartLevel(3);
         Play.Run("pour 300 1");
         Assert.Contains("sound: pour_sparkling_water_empty", Play.Output);
+        Assert.NotEmpty(Object.FindObjectsOfType<FizzyBubble>());
+
+        // A column the bubbles take longer to climb than 15 spawns keeps bubbling.
+        Glass().GetLastLiquid().SetRawHeight(20f);
+        Play.Run("wait 11");
         Assert.NotEmpty(Object.FindObjectsOfType<FizzyBubble>());
     }
 
@@ -122,7 +130,9 @@ public class PourTests
         Assert.Null(Host.Find("UI_WinPanel(Clone)"));
         Assert.Null(Host.Find("UI_LosePanel(Clone)"));
 
+        // The shine at the end of the pour has faded back to the liquid's own colour.
         Liquid lime = Glass().GetLastLiquid();
+        Assert.Equal((Color)lime.GetColorData().glassLiquidBase, lime.GetComponent<MeshRenderer>().material.color);
         Play.Run("tap Button_PickLiquid_Tonic", "wait 0.5");
         Liquid tonic = Glass().GetLastLiquid();
         Assert.Equal(LiquidType.Tonic, tonic.type);
@@ -138,6 +148,8 @@ public class PourTests
         Play.StartLevel(1);
         Play.Run("pour 300 3", "wait 2");
         Assert.True(Glass().GetComponent<OverflowSplashController>().particles.isPlaying);
+        // The full glass is measured as wide at its top as below.
+        Assert.True(Glass().GetComponent<GlassEdge>().GetGlassWidthAtHeight(Glass().GetLastLiquid().GetLiquidUpperPosition().y) > 1f);
         Assert.Equal("Przelało się!\nSzklanka jest pełna.", Text("SubTitle_Text"));
         Assert.NotNull(Host.Find("TooMuch_Image"));
         Assert.Null(Host.Find("TooSlow_Image"));
