@@ -100,7 +100,6 @@ public class BottleController : MonoBehaviour
         bottleLiquid = transform.FindDeepChild("BottleLiquid").gameObject;
         bottleLiquidStart = transform.FindDeepChild("BottleLiquidStart").gameObject;
 
-        string goName = gameObject.name;
         // Expects names like "Bottle_<type>". A name with no underscore throws here.
         LiquidType liquidType = LiquidTypes.GetLiquidType(gameObject.name.Split('_')[1]);
         LiquidColorData data = Globals.instance.liquidColorsDataManager.GetColorDataForLiquid(liquidType);
@@ -335,16 +334,16 @@ public class BottleController : MonoBehaviour
         // from the frame's angle delta.
         if (lastAngle != currentAngle)
         {
-            float speed = lastAngle - currentAngle;
+            float angleDelta = lastAngle - currentAngle;
 
             // For a 2-degree delta: (2+9.7)*6/19.7 ≈ 3.56. Any result below 2 is raised to 2.
-            float t = (speed - minAngle) * maxBottleLiquidJump / (maxAngle - minAngle);
+            float t = (angleDelta - minAngle) * maxBottleLiquidJump / (maxAngle - minAngle);
 
             offsetAngle = Mathf.Max(minBottleLiquidJump, t);
 
             // Speed is 0.3 times the absolute delta, clamped to 0.05..0.3. A 2-degree delta gives
             // 0.6, clamped to 0.3.
-            botttleLiquidSpeedCurrentWave = Mathf.Max(minLiquidSpeed, maxLiquidSpeed * Mathf.Abs(speed));
+            botttleLiquidSpeedCurrentWave = Mathf.Max(minLiquidSpeed, maxLiquidSpeed * Mathf.Abs(angleDelta));
 
             botttleLiquidSpeedCurrentWave = Mathf.Min(maxLiquidSpeed, botttleLiquidSpeedCurrentWave);
             divider = startingDivider;

@@ -28,19 +28,19 @@ public class CanvasWorldSpaceResize : MonoBehaviour
 
     public GameObject CreateGameObjectAndSetPosition(GameObject prefab, Vector3 position, string name)
     {
-        GameObject tutorialArrowInstance = CreateGameObject(prefab, name);
-        tutorialArrowInstance.transform.localPosition = position;
-        return tutorialArrowInstance;
+        GameObject instance = CreateGameObject(prefab, name);
+        instance.transform.localPosition = position;
+        return instance;
     }
 
     public GameObject CreateGameObject(GameObject prefab, string name)
     {
-        GameObject textInstance = Instantiate(prefab, transform);
+        GameObject instance = Instantiate(prefab, transform);
         // An empty name keeps Unity's default "(Clone)" name.
         if (name != string.Empty)
         {
-            textInstance.name = name;
+            instance.name = name;
         }
-        return textInstance;
+        return instance;
     }
 }

@@ -75,9 +75,9 @@ public class DrinkDebugController : MonoBehaviour
         List<float> liquidPercents = new List<float>();    
         
 
-        string liquidName = "liquid_";
+        string keyPrefix = "liquid_";
         int currentLiquid = 1;
-        string key = liquidName + currentLiquid;
+        string key = keyPrefix + currentLiquid;
         string keyPercentage = key + "_percentage";
         // Reads liquid_1, liquid_2, ... until a number is missing, so a gap ends the list.
         while (drink.IsKeyExists(sectionName, key))
@@ -90,7 +90,7 @@ public class DrinkDebugController : MonoBehaviour
             liquidPercents.Add(percentage);
 
             currentLiquid++;
-            key = liquidName + currentLiquid;
+            key = keyPrefix + currentLiquid;
             keyPercentage = key + "_percentage";
         }
 

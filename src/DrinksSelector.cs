@@ -60,12 +60,12 @@ public class DrinksSelector : MonoBehaviour {
         // Reads liquid_1, liquid_2 and so on until the first missing index; a gap ends the list.
         for (int i = 1; ; i++)
         {
-            if( parser.IsKeyExists(currentDrink, ("liquid_" + i)))
+            if( parser.IsKeyExists(currentDrink, "liquid_" + i))
             {
-                LiquidType lt = LiquidTypes.GetLiquidType(parser.ReadValue(currentDrink, ("liquid_" + i), string.Empty));
-                float height = (float)parser.ReadValue(currentDrink, ("liquid_" + i + "_percentage"), 0.0);
-                Debug.Log(lt);
-                drinkTargets.targetLiquidTypes.Add(lt);
+                LiquidType liquidType = LiquidTypes.GetLiquidType(parser.ReadValue(currentDrink, "liquid_" + i, string.Empty));
+                float height = (float)parser.ReadValue(currentDrink, "liquid_" + i + "_percentage", 0.0);
+                Debug.Log(liquidType);
+                drinkTargets.targetLiquidTypes.Add(liquidType);
                 drinkTargets.targetLiquidHeights.Add(height);
             }
             else

@@ -518,9 +518,9 @@ public class GameController : MonoBehaviour, IBackAction
         // gives the full scorePerLiquid.
         float percentOfPrecision = ((float)precisionId - 1) / ((float)PRECISION_GREAT - 1);
 
-        float currentScore = percentOfPrecision * levelController.scorePerLiquid;
+        float liquidScore = percentOfPrecision * levelController.scorePerLiquid;
 
-        levelController.currentScore += currentScore;
+        levelController.currentScore += liquidScore;
 
         starsManager.SetProgress(levelController.currentScore);
     }

@@ -15,10 +15,10 @@ public class GameEndPermissions
             int completedGamesNumber = UserPreferences.instance.playerData.completedGamesNumber;
             // With first 10 and frequency 10, the prompt shows at 10, 20, 30 completed games until
             // the game is rated. A frequency of 0 throws.
-            int tempInt = completedGamesNumber - globals.rateAppPanelFirstAppearAfterLevel;
-            if (tempInt >= 0)
+            int gamesAfterFirstAppear = completedGamesNumber - globals.rateAppPanelFirstAppearAfterLevel;
+            if (gamesAfterFirstAppear >= 0)
             {
-                if (tempInt % globals.rateAppPanelShowFrequency == 0)
+                if (gamesAfterFirstAppear % globals.rateAppPanelShowFrequency == 0)
                 {
                     return true;
                 }
@@ -50,12 +50,11 @@ public class GameEndPermissions
 			}
             
 			int completedGamesNumber = UserPreferences.instance.playerData.completedGamesNumber;
-            int tempInt = completedGamesNumber;
-            if (tempInt >= 0)
+            if (completedGamesNumber >= 0)
             {
                 // The count starts from zero. With frequency 2, any even completed count passes. A
                 // frequency of 0 throws.
-                if (tempInt % globals.showAdsFrequency == 0)
+                if (completedGamesNumber % globals.showAdsFrequency == 0)
                 {
                     return true;
                 }

@@ -21,14 +21,14 @@ public class GlassAddonsSelector : MonoBehaviour
     
     private void CreateSelectedAddon()
     {
-        GameObject addonPrefab = addonsPrefabsList.GetInstance(selectedAddonId);
-        if (addonPrefab != null)
+        GameObject addon = addonsPrefabsList.GetInstance(selectedAddonId);
+        if (addon != null)
         {
-            addonPrefab.transform.SetParent(transform);
-            addonPrefab.transform.localPosition = Vector3.zero;
-            addonPrefab.transform.localScale = Vector3.one;
-            addonPrefab.transform.localRotation = Quaternion.identity;
-            currentAddon = addonPrefab;
+            addon.transform.SetParent(transform);
+            addon.transform.localPosition = Vector3.zero;
+            addon.transform.localScale = Vector3.one;
+            addon.transform.localRotation = Quaternion.identity;
+            currentAddon = addon;
         }
     }
 

@@ -159,11 +159,11 @@ public class GlassFillingUpController : MonoBehaviour
         int count = liquidsInGlass.Count;
         // The multipliers grow cubically with layer depth, up to 0.2 at the top. For example, with
         // 2 liquids the ranges are 0–0.025 and 0.025–0.2.
-        float f = 0.2f / count / count / count;
+        float multiplierUnit = 0.2f / count / count / count;
         for (int i = 0; i < count; i++)
         {
-            float minMulti = f * i * i * i;
-            float maxMulti = f * (i+1) * (i+1) * (i+1);
+            float minMulti = multiplierUnit * i * i * i;
+            float maxMulti = multiplierUnit * (i+1) * (i+1) * (i+1);
             liquidsInGlass[i].SetNewWaveMultipliers(minMulti, maxMulti);
         }
     }

@@ -219,10 +219,10 @@ public class Liquid : MonoBehaviour
         float maxWidth = glassEdge.GetGlassMaxWidth();
         // Adds one column beyond the glass's maximum width: 1.7 / 0.18 floors to 9, giving 10
         // columns and width 1.8.
-        int appropriateNumberOfVertsInTriangle = Mathf.FloorToInt(maxWidth / oneSegmentWidth) + 1;
-        xSize = appropriateNumberOfVertsInTriangle;
+        int columnCount = Mathf.FloorToInt(maxWidth / oneSegmentWidth) + 1;
+        xSize = columnCount;
         
-        width = appropriateNumberOfVertsInTriangle * oneSegmentWidth;
+        width = columnCount * oneSegmentWidth;
 
         brighterLiquid.InitializeIllumination(width, transform.position.y);
         brightestLiquid.InitializeIllumination(width, transform.position.y);

@@ -22,8 +22,8 @@ public class LiquidColorsDataManager {
 		LiquidType[] allTypes = (LiquidType[])System.Enum.GetValues(typeof(LiquidType));
 		colorsData = new Dictionary<LiquidType, LiquidColorData>();
 
-		TextAsset descmulTextAsset = Resources.Load<TextAsset>(path);
-		ini.Open(descmulTextAsset);
+		TextAsset colorsTextAsset = Resources.Load<TextAsset>(path);
+		ini.Open(colorsTextAsset);
 
 		for (int i = 0; i < allTypes.Length; i++) {
 			LoadColorsForLiquid(allTypes[i]);
@@ -52,10 +52,10 @@ public class LiquidColorsDataManager {
 		// The "color" key names another section that holds the actual colours, so several liquids
 		// can share one palette.
 		string colorSectionName = ini.ReadValue(section, "color", string.Empty);
-		LiquidColorData descTile = LoadColorsFromIni(type, colorSectionName);
-		if(descTile != null)
+		LiquidColorData colorData = LoadColorsFromIni(type, colorSectionName);
+		if(colorData != null)
 		{
-			colorsData.Add(type , descTile);
+			colorsData.Add(type , colorData);
 		}
 	}
 

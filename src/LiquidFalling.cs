@@ -103,11 +103,11 @@ public class LiquidFalling : MonoBehaviour
         int[] mergedTrisList;
         MergeTwoMeshes(downVertsList, downTrisList, middleVertsList.ToArray(), middleTriangles.ToArray(), out mergedVertList, out mergedTrisList);
 
-        Vector3[] finalMesh;
+        Vector3[] finalVertList;
         int[] finalTrianglesList;
-        MergeTwoMeshes(mergedVertList, mergedTrisList, topVertList, topTrisList, out finalMesh, out finalTrianglesList);
+        MergeTwoMeshes(mergedVertList, mergedTrisList, topVertList, topTrisList, out finalVertList, out finalTrianglesList);
 
-        vertices = finalMesh;
+        vertices = finalVertList;
         triangles = finalTrianglesList;
 
     }

@@ -183,11 +183,11 @@ public class ProgressManager
 
     private void LoadLevelProgress()
     {
-        List<Level> temp = CryptedFileSaver.LoadFileWithBinaryFormater<List<Level>>(Application.persistentDataPath + progressFileName);
+        List<Level> loadedLevels = CryptedFileSaver.LoadFileWithBinaryFormater<List<Level>>(Application.persistentDataPath + progressFileName);
         // A null result falls back to fresh progress holding only the unlocked first level.
-        if (temp != null)
+        if (loadedLevels != null)
         {
-            levels = temp;
+            levels = loadedLevels;
         }
         else
         {
@@ -281,7 +281,7 @@ public class ProgressManager
     /// </summary>
     public List<Level> GetAllLevels()
     {
-        return this.levels;
+        return levels;
     }
 
     /// <summary>
@@ -289,13 +289,13 @@ public class ProgressManager
     /// </summary>
     public List<Level> GetLevelsInWorlds(int worldId)
     {
-        List<Level> levels = new List<Level>();
-        for (int i = 0; i < this.levels.Count; i++)
+        List<Level> worldLevels = new List<Level>();
+        for (int i = 0; i < levels.Count; i++)
         {
-            if (this.levels[i].WorldId == worldId)
-                levels.Add(this.levels[i]);
+            if (levels[i].WorldId == worldId)
+                worldLevels.Add(levels[i]);
         }
-        return levels;
+        return worldLevels;
     }
 
     /// <summary>

@@ -31,8 +31,8 @@ public class RODOInfoPanelController : MonoBehaviour, IOnEndAnimation, IBackActi
 	
 	private void SetMainText()
 	{
-		Text nameText = this.transform.FindDeepChild("MainTextField").GetComponent<Text>();
-        nameText.text = LanguageController.instance.GetRichString("RODO_InfoPanel_MainText");
+		Text mainText = this.transform.FindDeepChild("MainTextField").GetComponent<Text>();
+        mainText.text = LanguageController.instance.GetRichString("RODO_InfoPanel_MainText");
 	}
 	
     public void OnAgreeButtonPressed()

@@ -7,9 +7,9 @@ using UnityEngine;
 public class SoundController : MonoBehaviour {
     private bool multipleScenes = false;
 
-    public void SetMultipleScenes(bool b)
+    public void SetMultipleScenes(bool multipleScenes)
     {
-        multipleScenes = b;
+        this.multipleScenes = multipleScenes;
     }
 
     public bool IfMultipleScenes()

@@ -42,8 +42,8 @@ public class Star : MonoBehaviour {
 			progressValue = 1.0f;
 		}
 
-		float height = this.height * progressValue;
-		progress.sizeDelta = new Vector3((progress.sizeDelta.x), height);
+		float filledHeight = height * progressValue;
+		progress.sizeDelta = new Vector3(progress.sizeDelta.x, filledHeight);
 
 		// playingAnimation ensures the shine starts only once per time the star becomes full.
 		if (progressValue >= 1 && !playingAnimation)

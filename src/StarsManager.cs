@@ -36,12 +36,12 @@ public class StarsManager : MonoBehaviour
 
 		currentProgress = value;
 
-		float it = value;
-		float firstStarProgress = Mathf.Min(1, Mathf.Max(0, it));
-		it -= firstStarProgress;
-		float secondStarProgress = Mathf.Min(1, Mathf.Max(0, it));
-		it -= secondStarProgress;
-		float thirdStarProgress = Mathf.Min(1, Mathf.Max(0, it));
+		float remainingProgress = value;
+		float firstStarProgress = Mathf.Min(1, Mathf.Max(0, remainingProgress));
+		remainingProgress -= firstStarProgress;
+		float secondStarProgress = Mathf.Min(1, Mathf.Max(0, remainingProgress));
+		remainingProgress -= secondStarProgress;
+		float thirdStarProgress = Mathf.Min(1, Mathf.Max(0, remainingProgress));
 
 		stars[1].SetProgress(firstStarProgress);
 		stars[2].SetProgress(secondStarProgress);

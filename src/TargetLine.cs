@@ -93,7 +93,7 @@ public class TargetLine : MonoBehaviour
 	public float GetScoreOfLiquidLevel(float liquidLevel)
 	{
 		// abs of targetline and real liquid level
-		float temp = Mathf.Abs(transform.position.y - liquidLevel);
+		float distanceFromLine = Mathf.Abs(transform.position.y - liquidLevel);
 
 		float normalizer = 0; // defines which treshold should be used to compute score
 		if(liquidLevel > transform.position.y)
@@ -105,7 +105,7 @@ public class TargetLine : MonoBehaviour
 			normalizer = transform.position.y - minScoredLiquidLevel;
 		}
 
-		float targetValue = 1 - temp / normalizer;
+		float targetValue = 1 - distanceFromLine / normalizer;
 
 		if(targetValue < 0)
 		{

@@ -92,14 +92,14 @@ public class UILevelPanel : MonoBehaviour
 		levelIdText.text = levelId.ToString();
 
 		levelButton = GetComponent<Button>();
-		var button = levelButton.colors;
+		var colors = levelButton.colors;
 
-		button.normalColor = palette.levelBackground;
-		button.highlightedColor = palette.levelBackground;
-		button.pressedColor = palette.levelBackgroundPressed;
-		button.disabledColor = palette.levelBackground;
+		colors.normalColor = palette.levelBackground;
+		colors.highlightedColor = palette.levelBackground;
+		colors.pressedColor = palette.levelBackgroundPressed;
+		colors.disabledColor = palette.levelBackground;
 
-		levelButton.colors = button;
+		levelButton.colors = colors;
 		backgroundImage.color = Color.white;
 	}
 

@@ -89,9 +89,9 @@ public class UILevelsPicker : MonoBehaviour, IBackAction
 	void SetNewLevelsPanelState()
 	{
 		var lastUnlockedLevel = Globals.instance.progressManager.GetLastUnlockedLevel();
-		var maxWorld = Globals.instance.progressManager.GetMaxLevelId();
+		var maxLevelId = Globals.instance.progressManager.GetMaxLevelId();
 		// The "soon" panel shows only once the highest level is unlocked and has been played.
-		if (lastUnlockedLevel.AbsoluteLevelId == maxWorld && lastUnlockedLevel.PlayedThisLevel)
+		if (lastUnlockedLevel.AbsoluteLevelId == maxLevelId && lastUnlockedLevel.PlayedThisLevel)
 		{
 			newLevelsSoonPanel.gameObject.SetActive(true);
 		}

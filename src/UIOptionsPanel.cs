@@ -43,8 +43,8 @@ public class UIOptionsPanel : MonoBehaviour, IBackAction {
     /// </summary>
     public void OnPrivacyButtonPressed() {
         AudioController.instance.Play("button");
-        GameObject g = Resources.Load<GameObject>("RODO_Privacy_Menu");
-        GameObject gg = Instantiate(g);
+        GameObject privacyMenuPrefab = Resources.Load<GameObject>("RODO_Privacy_Menu");
+        Instantiate(privacyMenuPrefab);
     }
 
     /// <summary>

@@ -84,11 +84,11 @@ public class WinPanel : MonoBehaviour
 
     void PlayStarPartciles(Transform position)
     {
-        GameObject obj = Instantiate(starParticlesPrefab, position) as GameObject;
-        ParticleSystem particle = obj.GetComponent<ParticleSystem>();
+        GameObject particlesObject = Instantiate(starParticlesPrefab, position);
+        ParticleSystem particle = particlesObject.GetComponent<ParticleSystem>();
         particle.Play();
 
-        ParticleSystem particleForeground = obj.transform.Find("Particle_Foreground").GetComponent<ParticleSystem>();
+        ParticleSystem particleForeground = particlesObject.transform.Find("Particle_Foreground").GetComponent<ParticleSystem>();
         particleForeground.Play();
     }
 
@@ -351,9 +351,9 @@ public class WinPanel : MonoBehaviour
 
         for (int i = 0; i < meshRenderers.Length; i++)
         {
-            var currentMesh = meshRenderers[i].gameObject;
+            var meshObject = meshRenderers[i].gameObject;
             liquidBases[i] = new GameObject(GlassAndLiquidUtil.LIQUID_BASE_NAME);
-            liquidBases[i].transform.parent = currentMesh.transform;
+            liquidBases[i].transform.parent = meshObject.transform;
             // Raises the base by half the liquid height; for example, a height of 4 gives a local
             // y of 2.
             liquidBases[i].transform.localPosition = new Vector3(0, liquidSizes[i].y / 2.0f, liquidBases[i].transform.localPosition.z);
