@@ -22,7 +22,7 @@ public class AudioController : MonoBehaviour
         {
             return GetInstance();
         }
-        private set { _instance = value; ; }
+        private set { _instance = value; }
     }
 
     private static AudioController GetInstance()

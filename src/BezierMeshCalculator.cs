@@ -33,7 +33,6 @@ public static class BezierMeshCalculator
     /// </summary>
     public static void CreateBezierFromTo(Vector3 start, Vector3 end, Vector3 handle1, Vector3 handle2, out List<Vector3> vertList, out List<int> triList, int resolution = 12, float thickness = .25f, float from = 0, float to = 1)
     {
-        float zOff = 1;
         //rescale thickness on x and y
         float yScale = thickness / 2f;
  

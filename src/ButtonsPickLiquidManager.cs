@@ -57,7 +57,6 @@ public class ButtonsPickLiquidManager : MonoBehaviour
         this.Shuffle(randomTypes);
 
         CanvasWorldSpaceResize resize = canvasObject.GetComponent<CanvasWorldSpaceResize>();
-        Canvas canvas = canvasObject.GetComponent<Canvas>();
         RectTransform rectTransform = canvasObject.GetComponent<RectTransform>();
 
         // The first button sits 400 units above the canvas bottom, and each next one 120 above the

@@ -10,7 +10,7 @@ public class ConstGlassFillingUp : MonoBehaviour
 	/// </summary>
 	private void StartConstGlassFillingUp(GameController gameController)
 	{
-		base.StartCoroutine(this.ConstGlassFillingUpCoroutine(gameController));
+		StartCoroutine(ConstGlassFillingUpCoroutine(gameController));
 	}
 
 	private IEnumerator ConstGlassFillingUpCoroutine(GameController gameController)

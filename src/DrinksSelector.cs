@@ -22,9 +22,8 @@ public class DrinksSelector : MonoBehaviour {
         TextAsset textAsset = Resources.Load<TextAsset>(drinksFile);
         parser.Open(textAsset);
         
-        List<string> sections = parser.GetSections();
         // Dropdown indices map directly to this list, which OnDropDownChanged relies on.
-        drinksSections = sections;
+        drinksSections = parser.GetSections();
         parser.Close();
 
         dropDown.ClearOptions();

@@ -142,7 +142,7 @@ public class FizzyBubblesController : MonoBehaviour
         {
             foreach(var bubble in objectsPool)
             {
-                if ((bubble != null))
+                if (bubble != null)
                     Destroy(bubble.gameObject);
             }
         }
@@ -150,7 +150,7 @@ public class FizzyBubblesController : MonoBehaviour
         {
             foreach (var bubble in graveyard)
             {
-                if ((bubble != null))
+                if (bubble != null)
                     Destroy(bubble.gameObject);
             }
         }

@@ -262,8 +262,8 @@ public class GameController : MonoBehaviour, IBackAction
         if (!zoomAtBarController.IsZoomAtBar())
         {
             //load options panel           
-            UnityEngine.Object resPanel = Resources.Load<GameObject>("Prefabs/UI_OptionsPanel");
-            GameObject uiPanel = Instantiate(resPanel) as GameObject;
+            GameObject resPanel = Resources.Load<GameObject>("Prefabs/UI_OptionsPanel");
+            Instantiate(resPanel);
 
             AudioController.instance.Play("button");
         }
@@ -394,7 +394,7 @@ public class GameController : MonoBehaviour, IBackAction
 
         //ladowanie uioverlaid                
         GameObject resPanel = Resources.Load<GameObject>("Prefabs/UI_PausePanel");
-        GameObject uiPanel = Instantiate(resPanel) as GameObject;
+        GameObject uiPanel = Instantiate(resPanel);
 
         PausePanel panelScript = uiPanel.GetComponent<PausePanel>();
         panelScript.SetOnEndHideAction(OnEndPause);

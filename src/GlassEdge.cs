@@ -27,7 +27,7 @@ public class GlassEdge : MonoBehaviour
         int index = heightZeroPositionOnMaskTexture + heightOffset;
         if (index >= 0 && index < glassMaskWidth.Length)
         {
-            return glassMaskWidth[heightZeroPositionOnMaskTexture + heightOffset];
+            return glassMaskWidth[index];
         }
         else
         {
@@ -41,12 +41,12 @@ public class GlassEdge : MonoBehaviour
         Texture2D maskTexture = maskSprite.texture;
         // There is one width entry per texture row. Pixels with alpha above 0.5 count as inside
         // the glass, and the texture must be readable for GetPixels.
-        glassMaskWidth = new float[(int)maskTexture.height];
+        glassMaskWidth = new float[maskTexture.height];
         Color[] maskRow = null;
         int width = 0;
         for (int i = 0; i < maskTexture.height; i++)
         {
-            maskRow = maskTexture.GetPixels(0, i, (int)maskTexture.width, 1);   // getting one row of pixels out of mask texture
+            maskRow = maskTexture.GetPixels(0, i, maskTexture.width, 1);   // getting one row of pixels out of mask texture
             width = 0;
             for(int j = 0; j < maskRow.Length; j++)
             {

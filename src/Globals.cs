@@ -129,8 +129,7 @@ public class Globals : MonoBehaviour
         GameObject globalsGameObject = GetUtilitiesGameObject();
         // AddComponent runs Awake at once, so the managers and platform links exist before
         // `_instance` is returned.
-        Globals createdGlobals = globalsGameObject.AddComponent<Globals>();
-        _instance = createdGlobals;
+        _instance = globalsGameObject.AddComponent<Globals>();
     }
 
     private static GameObject GetUtilitiesGameObject()
@@ -143,7 +142,7 @@ public class Globals : MonoBehaviour
             DontDestroyOnLoad(globalsGameObject);
         }
 
-        return (globalsGameObject);
+        return globalsGameObject;
     }
 
     private void Awake()

@@ -225,7 +225,7 @@ public class LevelController : MonoBehaviour
     {
         // Each glass needs about 8.5 units, so the row is pushed left far enough to clear the
         // screen, e.g. 3 glasses go to x = -25.5.
-        float outsideX = (-8.5f) * (float)glasses.Count;
+        float outsideX = -8.5f * glasses.Count;
         MoveDrinks(outsideX);
     }
 

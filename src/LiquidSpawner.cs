@@ -23,7 +23,6 @@ public class LiquidSpawner : MonoBehaviour {
     public Liquid SetLiquid(LiquidType liquidType) {
 
         Liquid lastLiquid = glassFillingUpController.GetLastLiquid();
-        Liquid liquidReference = null;
 
         // If is there any liquid which was spawned
         if (lastLiquid != null) {
@@ -60,15 +59,13 @@ public class LiquidSpawner : MonoBehaviour {
                 Vector3 spawnPosition = lastLiquid.GetLiquidUpperPosition();
                 // Nudges the new layer 0.1 along z so it sorts apart from the layer beneath it.
                 spawnPosition.z += 0.1f;
-                liquidReference = SpawnLiquid(liquidType, spawnPosition);
-                return liquidReference;
+                return SpawnLiquid(liquidType, spawnPosition);
             }
         }
 
         // If there is no liquids in the glass, just spawn the first one
         if (lastLiquid == null) {
-            liquidReference = SpawnLiquid(liquidType, liquidLevelZero.position);
-            return liquidReference;
+            return SpawnLiquid(liquidType, liquidLevelZero.position);
         }
 
         // If the liquid wasn't spawned yet, but can't be spawned

@@ -111,7 +111,7 @@ public class PrecisionBannerAnimator : MonoBehaviour {
         SetTextAlpha(mainTextComponent, value);
         // Shadow text fades only over the last tenth: value 0.95 gives alpha 0.5, 1 gives 1.
         if (value > 0.9f) {
-            SetTextAlpha(shadowTextComponent, (value / 1.0f - 0.9f) * 10.0f);
+            SetTextAlpha(shadowTextComponent, (value - 0.9f) * 10.0f);
         }
         else {
             SetTextAlpha(shadowTextComponent, 0);

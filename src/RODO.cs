@@ -10,7 +10,7 @@ public static class RODO
     {
         if(UserPreferences.instance.playerData.RODOAccepted == false)
         {
-            GameObject panel = Object.Instantiate(Resources.Load("RODO_Info")) as GameObject;
+            Object.Instantiate(Resources.Load("RODO_Info"));
         }
         else
         {

@@ -35,7 +35,7 @@ public class RODOCancelConsentSucessfully : MonoBehaviour, IOnEndAnimation, IBac
 		
 		// After one second the consent panel opens again, and the player must agree again or quit.
 		GameObject prefab = Resources.Load<GameObject>("RODO_Info");
-		GameObject instance = Instantiate<GameObject>(prefab);
+		Instantiate(prefab);
 		
 		anim.SetTrigger("Hide");
     }

@@ -26,7 +26,7 @@ public class RODOPrivacyMenu : MonoBehaviour, IBackAction, IOnEndAnimation
 		audio.Play("button");
 		
 		GameObject prefab = Resources.Load<GameObject> ("RODO_CancelConsent_Sucessfully");
-		GameObject instance = Instantiate<GameObject>(prefab);
+		Instantiate(prefab);
 		
 		anim.SetTrigger("Hide");
 		

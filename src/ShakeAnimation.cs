@@ -37,7 +37,7 @@ public class ShakeAnimation : MonoBehaviour
 
         stepTime += Time.deltaTime;
         float angle = Mathf.Lerp(initialAngle, currentStep.endAngle, stepTime / currentStep.stepTime);
-        transform.localEulerAngles = (Vector3.forward) * angle;
+        transform.localEulerAngles = Vector3.forward * angle;
 
         // The step ends once stepTime reaches its duration, where the clamped Lerp stands at
         // endAngle, give or take rounding.

@@ -9,7 +9,7 @@ public class Test : MonoBehaviour
     private void CreateWinPanel(int stars, bool crown, GameObject prefabGlass)
     {
         GameObject prefab = Resources.Load("Prefabs/UI_WinPanel") as GameObject;
-        GameObject instance = Instantiate(prefab) as GameObject;
+        GameObject instance = Instantiate(prefab);
 
         // `prefabGlass` is null in the crown and no-crown helpers and is the level's current glass
         // otherwise.

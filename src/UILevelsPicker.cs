@@ -52,8 +52,7 @@ public class UILevelsPicker : MonoBehaviour, IBackAction
 	void Start()
 	{
 		ProgressManager manager = Globals.instance.progressManager;
-		int worldId;
-		for (worldId = manager.GetMinWorldId(); worldId <= manager.GetMaxWorldId(); worldId++)
+		for (int worldId = manager.GetMinWorldId(); worldId <= manager.GetMaxWorldId(); worldId++)
 		{
 			var levels = manager.GetLevelsInWorlds(worldId).Cast<ILevelProgress>().ToList();
 
