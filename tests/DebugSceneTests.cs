@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The debug scene, the Test helpers of GameScene and the scene helpers (jobs 25–27).</summary>
+/// <summary>The debug scene, the Test helpers of GameScene and the scene helpers.</summary>
 public class DebugSceneTests
 {
     private static List<Liquid> LiquidsIn(string glassName)

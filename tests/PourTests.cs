@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 (pour), 7 (score a pour) and 8 (lose), run through the start's typed commands. Levels:
+/// Pouring, scoring a pour and losing, run through the start's typed commands. Levels:
 /// 1 water (one line at 80 %), 3 cola (fizzy, timed), 4 milk then apple juice (two drinks),
 /// 5 lime 20 % then tonic 85 % (two lines), 7 whiskey then cola.
 /// </summary>
@@ -12,7 +12,7 @@ public class PourTests
     static string Text(string name) { return Host.Find(name).GetComponent<Text>().text; }
     static GlassFillingUpController Glass() { return Play.Find<GameController>().GetComponent<LevelController>().GetCurrentGlassObject().GetComponent<GlassFillingUpController>(); }
 
-    // Job 6: the same pour fills a glass spawned for the level and one spawned again by Restart
+    // The same pour fills a glass spawned for the level and one spawned again by Restart
     // to the same height; the glass measures its width where it stands now.
     [Fact]
     public void SamePourFillsTheSameAfterRestart()
@@ -24,7 +24,7 @@ public class PourTests
         Assert.Equal(first, Glass().GetLastLiquid().GetRawHeight(), 2);
     }
 
-    // Job 6, still water: the drag tilts the bottle, a stream falls and the glass fills.
+    // Still water: the drag tilts the bottle, a stream falls and the glass fills.
     [Fact]
     public void DragDownTiltsBottlePoursStreamAndFillsGlassWithStillSound()
     {
@@ -44,7 +44,7 @@ public class PourTests
         Assert.Null(Play.Find<LiquidFallingController>());
     }
 
-    // Job 6, fizzy: cola pours with the sparkling sound and bubbles rise in the glass.
+    // Fizzy: cola pours with the sparkling sound and bubbles rise in the glass.
     [Fact]
     public void FizzyLiquidPoursWithSparklingSoundAndBubbles()
     {
@@ -59,7 +59,7 @@ public class PourTests
         Assert.NotEmpty(Object.FindObjectsOfType<FizzyBubble>());
     }
 
-    // Job 6: a liquid poured onto another one goes into a glass that is not empty.
+    // A liquid poured onto another one goes into a glass that is not empty.
     [Fact]
     public void SecondLiquidPoursWithTheHalfGlassSound()
     {
@@ -69,7 +69,7 @@ public class PourTests
         Assert.Contains("sound: pour_sparkling_water_half", Play.Output);
     }
 
-    // Job 7 on level 4: each pour is rated, stars fill, the served drink brings the next glass
+    // Level 4: each pour is rated, stars fill, the served drink brings the next glass
     // and the counter "2/2", and the last drink wins the level.
     [Fact]
     public void PourIsRatedServedDrinkBringsNextGlassAndLastDrinkWins()
@@ -95,7 +95,7 @@ public class PourTests
         Assert.Equal(2, Play.Find<StarsManager>().GetStars());
     }
 
-    // Job 7: the banner (1-5) follows how close the level ends to the line, and a one-drink level
+    // The banner (1-5) follows how close the level ends to the line, and a one-drink level
     // turns it into 0-3 stars.
     [Theory]
     [InlineData("pour 300 1.4", 5, 3)]
@@ -114,7 +114,7 @@ public class PourTests
         Assert.NotNull(Host.Find("UI_WinPanel(Clone)"));
     }
 
-    // Job 7 with job 5 on level 5: a line that is not the drink's last hides and hands over to the
+    // Level 5: a line that is not the drink's last hides and hands over to the
     // next one without serving the drink; the next liquid picked stacks on the poured one.
     [Fact]
     public void FirstOfTwoLinesHandsOverToTheNextAndNextLiquidStacksOnTop()
@@ -140,7 +140,7 @@ public class PourTests
         Assert.Equal(lime.GetLiquidUpperPosition().y, tonic.transform.position.y, 3);
     }
 
-    // Job 8, overflow on level 1: the glass splashes and the lose panel shows its text and the
+    // Overflow on level 1: the glass splashes and the lose panel shows its text and the
     // too-much image; a one-drink level offers no continue with an ad.
     [Fact]
     public void OverflowSplashesAndOpensLosePanelWithItsTextAndImage()
@@ -159,7 +159,7 @@ public class PourTests
         Assert.False(Host.Find("UI_Pause_Button").GetComponent<Button>().interactable);
     }
 
-    // Job 8: each other reason, with its own text and image.
+    // Each other lose reason, with its own text and image.
     [Theory]
     [InlineData(1, "pour 60 5.4", "Za dużo!\nNalewaj ostrożniej.", "TooMuch_Image")]
     [InlineData(1, "pour 300 0.1", "Za mało!\nDolej do kreski.", "TooSlow_Image")]
@@ -177,7 +177,7 @@ public class PourTests
         }
     }
 
-    // Job 8: on a level of two drinks the continue-with-ad buttons show, but not once that drink
+    // On a level of two drinks the continue-with-ad buttons show, but not once that drink
     // has been retried.
     [Fact]
     public void ContinueWithAdShowsOnTwoDrinkLevelUntilTheDrinkIsRetried()

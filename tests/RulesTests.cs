@@ -4,12 +4,12 @@ using Spine.Unity;
 using Xunit;
 
 /// <summary>
-/// Jobs 12 (timer and crown), 19 (texts), 20 (saved state across a restart), 21 (move-finger hint),
-/// 22 (screen fitting) and 23 (glass addons), run through the start's typed commands.
+/// The timer and crown, texts, saved state across a restart, the move-finger hint, screen fitting
+/// and glass addons, run through the start's typed commands.
 /// </summary>
 public class RulesTests
 {
-    // Job 12. Level 3: time 30, excellent_time 20; the timer starts when the tutorial's Ok is tapped,
+    // Level 3: time 30, excellent_time 20; the timer starts when the tutorial's Ok is tapped,
     // and StartLevel returns 0.5 s later.
     [Fact]
     public void TimerDropsTheCrownPlaysTheCountdownAndLosesTooSlow()
@@ -32,7 +32,7 @@ public class RulesTests
         Assert.Contains("text SubTitle_Text: Za wolno!\\nKlient nie doczekał się napoju.", Play.Output);
     }
 
-    // Job 12: a level served after its excellent time is won without the crown, and saved so.
+    // A level served after its excellent time is won without the crown, and saved so.
     [Fact]
     public void LevelServedAfterTheExcellentTimeIsWonWithoutTheCrown()
     {
@@ -43,7 +43,7 @@ public class RulesTests
         Assert.False(new ProgressManager().GetLevel(3).HaveCrown);
     }
 
-    // Job 12: levels 1 and 2 carry no time limit.
+    // Levels 1 and 2 carry no time limit.
     [Fact]
     public void TimerDoesNotRunOnLevelTwo()
     {
@@ -53,7 +53,7 @@ public class RulesTests
         Assert.Null(Host.Find("UI_LosePanel(Clone)"));
     }
 
-    // Job 12 with job 9: a level started again from the menu must count on one timer, the one
+    // A level started again from the menu must count on one timer, the one
     // LevelController saves at each drink and Continue puts back.
     [Fact]
     public void LevelStartedAgainFromTheMenuHasOneTimer()
@@ -63,7 +63,7 @@ public class RulesTests
         Assert.Single(UnityEngine.Object.FindObjectsOfType<TimeCounter>());
     }
 
-    // Job 19: '<br>' (consent text), '^' (world label) and '#' (tutorial) as the player sees them.
+    // '<br>' (consent text), '^' (world label) and '#' (tutorial) as the player sees them.
     [Fact]
     public void TextsComeFromThePolishFileWithTheirMarkersTurnedIntoBreaksAndSpaces()
     {
@@ -87,7 +87,7 @@ public class RulesTests
         }
     }
 
-    // Job 20: consent, level progress and the sound setting survive a new process on the same data.
+    // Consent, level progress and the sound setting survive a new process on the same data.
     [Fact]
     public void ProgressConsentAndSettingsSurviveARestart()
     {
@@ -105,7 +105,7 @@ public class RulesTests
         Assert.DoesNotContain("sound: button", Play.Output);
     }
 
-    // Job 21: on level 1 the hint shows while a bottle waits and no panel is open; one downward
+    // On level 1 the hint shows while a bottle waits and no panel is open; one downward
     // drag (here while paused) removes it for good.
     [Fact]
     public void MoveFingerHintShowsOnLevelOneUntilTheFirstDownwardDrag()
@@ -127,7 +127,7 @@ public class RulesTests
         Assert.Equal(0f, HintAlpha());
     }
 
-    // Job 21: leaving level 1 for level 2 removes the hint; a start on level 2 never makes one.
+    // Leaving level 1 for level 2 removes the hint; a start on level 2 never makes one.
     [Fact]
     public void MoveFingerHintIsRemovedOnOtherLevels()
     {
@@ -147,7 +147,7 @@ public class RulesTests
         return Host.Find("MoveFinger_Animation").GetComponent<SkeletonGraphic>().color.a;
     }
 
-    // Job 22: a thin screen (sizes interpolated toward thinSize 9.3) and a 3:4 one (thickSize 8).
+    // A thin screen (sizes interpolated toward thinSize 9.3) and a 3:4 one (thickSize 8).
     [Theory]
     [InlineData(1080, 2240, 9.3f)]
     [InlineData(960, 1280, 8f)]
@@ -168,7 +168,7 @@ public class RulesTests
         Assert.Equal(height / 1280f, resize.scale.y, 3);
     }
 
-    // Job 23. Level 11: apple_juice (border 0, straw 1), tonic_lime (2, 1), milk (0, 0); the glass
+    // Level 11: apple_juice (border 0, straw 1), tonic_lime (2, 1), milk (0, 0); the glass
     // prefab's selectors hold Lemon, Orange and StrawRed, StrawBlue.
     [Fact]
     public void EachGlassGetsTheBorderAndStrawItsDrinkNames()

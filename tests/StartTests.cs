@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 (launch), 2 (consent), 3 (start a level), 4 (tutorial) and 5 (pick a liquid), run through
-/// the start's typed commands.
+/// Launch, consent, starting a level, the tutorial and picking a liquid, run through the start's
+/// typed commands.
 /// </summary>
 public class StartTests
 {
@@ -27,7 +27,7 @@ public class StartTests
         return folder;
     }
 
-    // Job 1, first run: GameScene after 0.5 s, music, level 1's glass, the consent panel's text.
+    // First run: GameScene after 0.5 s, music, level 1's glass, the consent panel's text.
     [Fact]
     public void LaunchOpensGameSceneWithMusicGlassAndConsentPanel()
     {
@@ -46,7 +46,7 @@ public class StartTests
         Assert.DoesNotContain("On Initialize Cluify", Play.Output);
     }
 
-    // Job 1, consent given earlier: no panel, ads and Cluify start, the saved level's glasses stand.
+    // Consent given earlier: no panel, ads and Cluify start, the saved level's glasses stand.
     [Fact]
     public void LaunchWithConsentGivenStartsAdsAndCluifyOnTheSavedLevel()
     {
@@ -60,7 +60,7 @@ public class StartTests
         Assert.Null(Host.Find("water"));
     }
 
-    // Job 2: the first Agree only turns the counter; the second saves consent, starts the services
+    // The first Agree only turns the counter; the second saves consent, starts the services
     // and closes the panel, which then stays away on the next start.
     [Fact]
     public void ConsentAgreeTwiceSavesConsentStartsServicesAndClosesPanel()
@@ -82,7 +82,7 @@ public class StartTests
         Assert.True(AdsStarted());
     }
 
-    // Job 2: the back key is taken by the panel and does nothing (the bar behind it would quit);
+    // The back key is taken by the panel and does nothing (the bar behind it would quit);
     // Disagree quits.
     [Fact]
     public void ConsentIgnoresBackAndDisagreeQuits()
@@ -96,7 +96,7 @@ public class StartTests
         Assert.True(Engine.QuitRequested);
     }
 
-    // Job 3 on level 3 (cola, timed, with a tutorial).
+    // Level 3 (cola, timed, with a tutorial).
     [Fact]
     public void StartZoomsToBarShowsLevelPiecesSelectsFirstLiquidAndOpensTutorial()
     {
@@ -123,7 +123,7 @@ public class StartTests
         Assert.Equal(30f, Play.Find<TimeCounter>().GetCurrentTime());
     }
 
-    // Job 4: Ok closes the tutorial, saves tutorial progress and lets the timer and the bottles go.
+    // Ok closes the tutorial, saves tutorial progress and lets the timer and the bottles go.
     [Fact]
     public void TutorialOkClosesItSavesProgressAndLetsTimerRun()
     {
@@ -138,7 +138,7 @@ public class StartTests
         Assert.Equal(1, UserPreferences.instance.playerData.tutorialProgress);
     }
 
-    // Job 5 on level 5 (lime then tonic): picking tonic zooms its button, swaps the bottles and
+    // Level 5 (lime then tonic): picking tonic zooms its button, swaps the bottles and
     // puts a tonic layer in place of the waiting lime one.
     [Fact]
     public void PickLiquidZoomsButtonSwapsBottlesAndPutsNewLayerInGlass()
