@@ -65,7 +65,7 @@ public class Star : MonoBehaviour {
 	void PlayShineAnimation()
 	{
 		iTween.ValueTo(this.gameObject, iTween.Hash(
-			"from", 0,
+			"from", 0f,
 			"to", 1.0f,
 			"onupdate", "OnUpdateAnimation1",
 			"time", animationSpeed1,
@@ -89,7 +89,7 @@ public class Star : MonoBehaviour {
 	public void OnUpdateAnimation1End()
 	{
 		iTween.ValueTo(this.gameObject, iTween.Hash(
-			"from", 0,
+			"from", 0f,
 			"to", 1.0f,
 			"onupdate", "OnUpdateAnimation2",
 			"time", animationSpeed2,

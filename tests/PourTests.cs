@@ -111,6 +111,7 @@ public class PourTests
             Assert.Equal(id == banner, Play.Output.Contains("sound: precision_banner_" + id));
         }
         Assert.Equal(stars, Play.Find<StarsManager>().GetStars());
+        Assert.Equal(stars >= 1, Play.Output.Contains("sound: star_progress_1"));
         Assert.NotNull(Host.Find("UI_WinPanel(Clone)"));
     }
 
