@@ -74,7 +74,7 @@ public class LanguageController : MonoBehaviour {
         GameObject gameObject					=	new GameObject("LanguageController");
         // AddComponent runs Awake right away, and Initialize there sets _instance, so the new
         // component needs no assignment here.
-        LanguageController languageController	=	gameObject.AddComponent<LanguageController>();
+        gameObject.AddComponent<LanguageController>();
         
         // Kept across scene loads, so the language file is parsed only once.
         DontDestroyOnLoad(gameObject);

@@ -206,7 +206,7 @@ public class LiquidFallingController : MonoBehaviour
 			AudioSource source = sound.GetComponent<AudioSource>();
 			if (source.isPlaying)
 			{
-				sound.GetComponent<AudioSource>().Stop();
+				source.Stop();
 			}
 		}
 	}
