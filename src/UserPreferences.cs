@@ -15,7 +15,6 @@ public class UserPreferences : MonoBehaviour
     public static UserPreferences instance
     {
         get { return GetInstance(); }
-        private set { _instance = value; }
     }
 
     private static UserPreferences GetInstance()
